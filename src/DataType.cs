@@ -1,0 +1,8 @@
+namespace Cultivate
+{
+    public enum DataType
+    {
+        Coin,
+        Star
+    }
+}

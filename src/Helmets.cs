@@ -1,0 +1,12 @@
+namespace Cultivate
+{
+    public class Helmets
+    {
+        public enum HelmType
+        {
+            normal,
+            silver,
+            gold
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace Cultivate
+{
+    /// <summary>
+    /// The side missions: sets of dining-room categories to unlock, done in order.
+    /// </summary>
+    public class SideMissions
+    {
+        private static SideMissions _instance;
+
+        public int[][] sideMissionsArray =
+        {
+            new int[] { 3100, 3200 },
+            new int[] { 3300 }
+        };
+
+        public static SideMissions Instance()
+        {
+            if (_instance == null)
+            {
+                _instance = new SideMissions();
+            }
+            return _instance;
+        }
+    }
+}
