@@ -123,9 +123,6 @@ namespace Example
             return screen;
         }
 
-        /// <summary>
-        /// Runs frames for the given seconds.
-        /// </summary>
         public static void Run(float seconds)
         {
             for (float time = 0f; time < seconds; time += Frame)

@@ -1,5 +1,3 @@
-// The start: loads the decorate scene, opens the screen and reads taps from standard input, one
-// object name a line, or "back" for the back key. After each line it runs 2 s and prints the state.
 using System;
 using System.Linq;
 using Cultivate;

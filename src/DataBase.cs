@@ -3,9 +3,6 @@ namespace Cultivate
     using System;
     using System.Collections.Generic;
 
-    /// <summary>
-    /// Singleton DataBase: the rooms with their furniture categories, and the player's progress.
-    /// </summary>
     public class DataBase
     {
         private static DataBase _instance;
@@ -43,9 +40,6 @@ namespace Cultivate
             Level++;
         }
 
-        /// <summary>
-        /// The room that holds the category, or 0.
-        /// </summary>
         public int RoomOfCategory(int categoryId)
         {
             for (int i = 0; i < roomIds.Length; i++)
@@ -58,9 +52,6 @@ namespace Cultivate
             return 0;
         }
 
-        /// <summary>
-        /// The room after the current one, in table order; the last is followed by the first.
-        /// </summary>
         public int NextRoomID()
         {
             return roomIds[(Array.IndexOf(roomIds, CurrentRoomID) + 1) % roomIds.Length];

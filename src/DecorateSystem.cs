@@ -1,8 +1,5 @@
 namespace Cultivate
 {
-    /// <summary>
-    /// Singleton DecorateSystem.
-    /// </summary>
     public class DecorateSystem
     {
         private static DecorateSystem _instance;

@@ -6,9 +6,6 @@ namespace Cultivate
     {
         private readonly float startTime = Time.time;
 
-        /// <summary>
-        /// Seconds since the game started.
-        /// </summary>
         public float GetStartGameDuration()
         {
             return Time.time - startTime;

@@ -2,9 +2,6 @@ namespace Cultivate
 {
     using System;
 
-    /// <summary>
-    /// Singleton GameDataInfo: the player's saved game data.
-    /// </summary>
     public class GameDataInfo
     {
         private static GameDataInfo _instance;

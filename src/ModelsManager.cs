@@ -2,9 +2,6 @@ namespace Cultivate
 {
     using UnityEngine;
 
-    /// <summary>
-    /// The room models and the room camera, which glides to a furniture category on request.
-    /// </summary>
     public class ModelsManager : MonoBehaviour
     {
         public static ModelsManager Instance;

@@ -30,9 +30,6 @@ namespace Cultivate
             }
         }
 
-        /// <summary>
-        /// The child of root named after each notification is its tip.
-        /// </summary>
         public void SetNotificationShow(GameObject root)
         {
             foreach (KeyValuePair<string, bool> notification in pending)

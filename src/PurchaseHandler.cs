@@ -2,9 +2,6 @@ namespace Cultivate
 {
     using System;
 
-    /// <summary>
-    /// Singleton PurchaseHandler.
-    /// </summary>
     public class PurchaseHandler
     {
         private static PurchaseHandler _instance;

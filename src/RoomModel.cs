@@ -2,9 +2,6 @@ namespace Cultivate
 {
     using UnityEngine;
 
-    /// <summary>
-    /// A room's model. For a photo the room camera moves to a shot place and back.
-    /// </summary>
     public class RoomModel : MonoBehaviour
     {
         public int RoomID;

@@ -3,9 +3,6 @@ namespace Cultivate
     using System;
     using UnityEngine;
 
-    /// <summary>
-    /// A line of the side missions; its go button takes the player to the mission's room.
-    /// </summary>
     public class SideMissionLine : MonoBehaviour
     {
         public static event Action SideMissionChangeRoom;

@@ -1,8 +1,5 @@
 namespace Cultivate
 {
-    /// <summary>
-    /// The side missions: sets of dining-room categories to unlock, done in order.
-    /// </summary>
     public class SideMissions
     {
         private static SideMissions _instance;

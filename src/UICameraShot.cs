@@ -2,10 +2,6 @@ namespace Cultivate
 {
     using UnityEngine;
 
-    /// <summary>
-    /// The photo button: a tap shows the vertical and horizontal photo buttons through its own
-    /// animator.
-    /// </summary>
     public class UICameraShot : MonoBehaviour
     {
         [SerializeField]

@@ -3,9 +3,6 @@ namespace Cultivate
     using System;
     using UnityEngine;
 
-    /// <summary>
-    /// A category button of the lower bar.
-    /// </summary>
     public class UIFurnitureCategory : MonoBehaviour
     {
         public static event Action<UIFurnitureCategory> OnUIFurnitureCategoryClick;

@@ -3,10 +3,6 @@ namespace Cultivate
     using System;
     using UnityEngine;
 
-    /// <summary>
-    /// The furniture chooser of one category. OnFurnitureHelperCancel passes the category id,
-    /// whether the free furniture was placed, and whether the player cancelled.
-    /// </summary>
     public class UIFurnitureHelper : MonoBehaviour
     {
         public static event Action<int, bool, bool> OnFurnitureHelperCancel;

@@ -102,9 +102,6 @@ namespace Cultivate
             PurchaseHandler.Instance.PurchaseFurnitureCategory(dataType, unlockCategory.CategoryID);
         }
 
-        /// <summary>
-        /// The returned callback swaps the bar to the helper of the category.
-        /// </summary>
         public EventDelegate.Callback ShowFurnitureHelper(int categoryId)
         {
             return () =>
@@ -115,9 +112,6 @@ namespace Cultivate
             };
         }
 
-        /// <summary>
-        /// The returned callback swaps the bar back to the category panel.
-        /// </summary>
         public EventDelegate.Callback ShowFurnitureCategoryHelper()
         {
             return () =>
