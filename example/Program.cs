@@ -31,8 +31,8 @@ void PrintState()
     string shown = "Play Map Puzzle Chest Mission MissionTip ShotButton Vertical Horizontal Coin Star MultipleScore UnlockPanel Helper Door DailyRewards CoinEffect KeyEffect MultipleEffect";
     GameObject mask = GameObject.Find("Mask");
     Console.WriteLine("room " + data.CurrentRoomID + ", level " + data.Level
-        + ", bought [" + string.Join(" ", room.Where(data.HasFurnitureCatecogyPurchased))
-        + "], placed [" + string.Join(" ", room.Where(data.HasFurnitureCatecogyPlaced))
+        + ", bought [" + string.Join(" ", room.Where(data.HasFurnitureCategoryPurchased))
+        + "], placed [" + string.Join(" ", room.Where(data.HasFurnitureCategoryPlaced))
         + "], bar [" + string.Join(" ", UIDecorateSystem.Instance.UIFurnitureCategories.Values.Where(c => c.gameObject.activeInHierarchy).Select(c => c.CategoryID))
         + "], shown [" + string.Join(" ", shown.Split(' ').Where(name => GameObject.Find(name) != null))
         + "], multiplier " + GameObject.Find("Multiple")?.GetComponent<Multiple>().text

@@ -74,7 +74,7 @@ namespace Cultivate
             }
         }
 
-        public bool HasFurnitureCatecogyPurchased(int categoryId)
+        public bool HasFurnitureCategoryPurchased(int categoryId)
         {
             return purchasedCategories.Contains(categoryId);
         }
@@ -84,7 +84,7 @@ namespace Cultivate
             placedFurniture[categoryId] = furnitureId;
         }
 
-        public bool HasFurnitureCatecogyPlaced(int categoryId)
+        public bool HasFurnitureCategoryPlaced(int categoryId)
         {
             return placedFurniture.ContainsKey(categoryId);
         }

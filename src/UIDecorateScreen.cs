@@ -160,7 +160,7 @@ namespace Cultivate
                 }
                 else
                 {
-                    if (DataBase.Instance.HasFurnitureCatecogyPlaced(1100))
+                    if (DataBase.Instance.HasFurnitureCategoryPlaced(1100))
                     {
                         // The first time, this also starts Once hint 3. isAnimating is set first
                         // and stays set until that hint is finished (see ToggleOther).
@@ -455,7 +455,7 @@ namespace Cultivate
 
             // Purchase status is read before the camera move. A purchase made during the move is
             // not seen by the callback.
-            bool unlocked = DataBase.Instance.HasFurnitureCatecogyPurchased(uiFurnitureCategory.CategoryID);
+            bool unlocked = DataBase.Instance.HasFurnitureCategoryPurchased(uiFurnitureCategory.CategoryID);
             SetState(State.CameraAnimating);
             ModelsManager.Instance.RoomCameraAutoMove(uiFurnitureCategory.CategoryID, () =>
             {

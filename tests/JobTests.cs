@@ -181,12 +181,12 @@ public class JobTests
         DecorateScene.Run(2f);
         Tap("Category1100", "UnlockCoin", "BuyCoin");
         Assert.Equal(-0.3f, Position("CoinEffect").y, 3);
-        Assert.True(DataBase.Instance.HasFurnitureCatecogyPlaced(1100));
+        Assert.True(DataBase.Instance.HasFurnitureCategoryPlaced(1100));
         Assert.True(Shown("Categories") && !Shown("Helper"));
 
         Tap("Category1300", "UnlockStar");
         DecorateScene.Tap("BuyStar");
-        Assert.True(DataBase.Instance.HasFurnitureCatecogyPlaced(1300));
+        Assert.True(DataBase.Instance.HasFurnitureCategoryPlaced(1300));
     }
 
     [Fact]
@@ -194,11 +194,11 @@ public class JobTests
     {
         DecorateScene.Run(2f);
         Tap("Category1200", "UnlockCoin", "CancelHelper");
-        Assert.False(DataBase.Instance.HasFurnitureCatecogyPlaced(1200));
+        Assert.False(DataBase.Instance.HasFurnitureCategoryPlaced(1200));
         Assert.True(Shown("Coin") && !Shown("Mission"));
 
         Tap("Category1100", "UnlockCoin", "Place");
-        Assert.True(DataBase.Instance.HasFurnitureCatecogyPlaced(1100));
+        Assert.True(DataBase.Instance.HasFurnitureCategoryPlaced(1100));
         Assert.True(Shown("Mission") && Shown("Categories") && !Shown("Coin"));
         Assert.Equal("Mission", Hint());
 
