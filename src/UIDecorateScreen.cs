@@ -387,8 +387,8 @@ namespace Cultivate
         /// </summary>
         private void OnEnable()
         {
-            UIFurnitureCategory.OnUIFurnitureCategoryClick += OnUIFurnitrueCategoryClick;
-            FurnitureModel.OnFurnitureModelClick += OnFurnitrueCategoryModelClick;
+            UIFurnitureCategory.OnUIFurnitureCategoryClick += OnUIFurnitureCategoryClick;
+            FurnitureModel.OnFurnitureModelClick += OnFurnitureCategoryModelClick;
             UIFurnitureHelper.OnFurnitureHelperCancel += HideFurnitureHelper;
             DataBase.Instance.OnRoomCompleted += OnRoomCompleted;
 
@@ -405,8 +405,8 @@ namespace Cultivate
 
         private void OnDisable()
         {
-            UIFurnitureCategory.OnUIFurnitureCategoryClick -= OnUIFurnitrueCategoryClick;
-            FurnitureModel.OnFurnitureModelClick -= OnFurnitrueCategoryModelClick;
+            UIFurnitureCategory.OnUIFurnitureCategoryClick -= OnUIFurnitureCategoryClick;
+            FurnitureModel.OnFurnitureModelClick -= OnFurnitureCategoryModelClick;
             UIFurnitureHelper.OnFurnitureHelperCancel -= HideFurnitureHelper;
             DataBase.Instance.OnRoomCompleted -= OnRoomCompleted;
 
@@ -440,7 +440,7 @@ namespace Cultivate
             });
         }
 
-        private void OnUIFurnitrueCategoryClick(UIFurnitureCategory uiFurnitureCategory)
+        private void OnUIFurnitureCategoryClick(UIFurnitureCategory uiFurnitureCategory)
         {
             // In mission-unlock mode, the top UI is tweened in with an empty callback.
             if (Game.Instance.unlockCategoryByMission)
@@ -485,7 +485,7 @@ namespace Cultivate
             });
         }
 
-        private void OnFurnitrueCategoryModelClick(int categoryId)
+        private void OnFurnitureCategoryModelClick(int categoryId)
         {
             if(isInGuilding)    UIGuildNotify.Instance.Cancel();
 
