@@ -629,15 +629,15 @@ namespace Cultivate
             switch (roomId)
             {
                 case 10001:
-                    SendBuilLivingTimeMsg();
-                    SendBuilLivingRatioMsg();
+                    SendBuildLivingTimeMsg();
+                    SendBuildLivingRatioMsg();
                     break;
                 case 20001:
-                    SendBuilBedTimeMsg();
-                    SendBuilBedRatioMsg();
+                    SendBuildBedTimeMsg();
+                    SendBuildBedRatioMsg();
                     break;
                 case 30001:
-                    SendBuilDiningRatioMsg();
+                    SendBuildDiningRatioMsg();
                     break;
             }
             
@@ -652,7 +652,7 @@ namespace Cultivate
             });
         }
 
-        private void SendBuilLivingRatioMsg()
+        private void SendBuildLivingRatioMsg()
         {
             // The build amount is divided by 33. For example, 11 gives 0.333, which is the lowest
             // bucket. 22 gives 0.667, which is still under 0.67, so it is the middle bucket. 23
@@ -676,7 +676,7 @@ namespace Cultivate
             }
         }
 
-        private void SendBuilBedRatioMsg()
+        private void SendBuildBedRatioMsg()
         {
             float percent = GameDataInfo.Instance.BedRoomBuildAmount / 33.0f;
 
@@ -696,7 +696,7 @@ namespace Cultivate
                 IvyCloud.Instance.Statistics("Builds_percent_BedRoom", "67%-100%", "67%-100%");
             }
         }
-        private void SendBuilDiningRatioMsg()
+        private void SendBuildDiningRatioMsg()
         {
             float percent = GameDataInfo.Instance.DiningRoomBuildAmount / 33.0f;
 
@@ -717,7 +717,7 @@ namespace Cultivate
             }
         }
         
-        private void SendBuilBedTimeMsg()
+        private void SendBuildBedTimeMsg()
         {
             // The time is in seconds: session duration plus the saved total, which PlayerPrefs
             // reads as 0 when the key is missing. For example, 5400 s (1.5 h) reports "1-2h".
@@ -750,7 +750,7 @@ namespace Cultivate
             }
         }
 
-        private void SendBuilLivingTimeMsg()
+        private void SendBuildLivingTimeMsg()
         {
             // These buckets use the same seconds. For example, 2700 s (45 min) reports "40-50min".
             float time = Game.Instance.EndlessManager.GetStartGameDuration() + PlayerPrefs.GetFloat("LivingRoomBuildTime");
