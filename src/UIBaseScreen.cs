@@ -22,7 +22,7 @@ namespace Cultivate
         {
         }
 
-        public virtual void LooseFocus()
+        public virtual void LoseFocus()
         {
         }
     }

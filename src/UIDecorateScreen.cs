@@ -280,7 +280,7 @@ namespace Cultivate
             {
                 MissionButton.instance.CheckShowTip();
             }
-            // This restores the camera activation saved in LooseFocus.
+            // This restores the camera activation saved in LoseFocus.
             ModelsManager.Instance.SetRoomCameraActivate(prefCameraActive);
             UIGuildNotify.Instance.Activate();
             // This is reached when returning from the share popup in photo mode. While the end
@@ -306,7 +306,7 @@ namespace Cultivate
             base.GainFocus();
         }
 
-        override public void LooseFocus()
+        override public void LoseFocus()
         {
             prefCameraActive = ModelsManager.Instance.GetRoomCameraActivate();
             ModelsManager.Instance.SetRoomCameraActivate(false);
@@ -318,7 +318,7 @@ namespace Cultivate
                 ShowTotalTween(false, false, null);
             }
             UIGuildNotify.Instance.DeActivate();
-            base.LooseFocus();
+            base.LoseFocus();
         }
 
         private void SetState(State newState)

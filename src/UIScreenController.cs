@@ -37,7 +37,7 @@ namespace Cultivate
         {
             if (popups.Count == 0)
             {
-                currentScreen.LooseFocus();
+                currentScreen.LoseFocus();
             }
             popups.Add(popup);
         }
