@@ -245,18 +245,14 @@ namespace Cultivate
         {
             UIGuildNotify.Instance.Check_Start(3);
 
-            bool one = UIGuildNotify.Instance.Check_Once(0, 1);
-
             // A button is shown when its hint step reports true or when the player's progress
             // already covers it, such as a non-normal helmet or at least one chest opened.
-            if (one || GameDataInfo.Instance.HelmetUnlockingType != Helmets.HelmType.normal)
+            if (UIGuildNotify.Instance.Check_Once(0, 1) || GameDataInfo.Instance.HelmetUnlockingType != Helmets.HelmType.normal)
             {
                 PuzzleButton.SetActive(true);
             }
 
-            one = UIGuildNotify.Instance.Check_Once(1, 0);
-            
-            if (one || GameDataInfo.Instance.amountOfSliverChestsOpened > 0)
+            if (UIGuildNotify.Instance.Check_Once(1, 0) || GameDataInfo.Instance.amountOfSliverChestsOpened > 0)
             {
                 ChestButton.SetActive(true);
             }
@@ -355,7 +351,7 @@ namespace Cultivate
             // A ratio of 0.5625 is 9:16 and 0.625 is 10:16, each within ±0.01. Positions scale
             // with height against 1280. For example, a height of 1920 gives adjust 1.5, so the
             // icon sits at (75, 1425) with size 195.
-            float ratio = (float)RiseSdk.Instance.GetScreenWidth() / (float)RiseSdk.Instance.GetScreenHeight();
+            float ratio = (float)RiseSdk.Instance.GetScreenWidth() / RiseSdk.Instance.GetScreenHeight();
 
             if (Mathf.Abs(ratio - 0.5625f) < 0.01f)
             {
