@@ -8,12 +8,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class DecorateScreenTests
 {
     private readonly UIDecorateScreen screen;
 
     // A clean game for each test: no objects, prefs or singletons, the default screen.
-    public JobTests()
+    public DecorateScreenTests()
     {
         Engine.Clear();
         PlayerPrefs.DeleteAll();
